@@ -1,0 +1,51 @@
+using System;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using NumericalFunctions.Internal;
+namespace NumericalFunctions
+{
+    [Serializable, CompilationMapping(SourceConstructFlags.Module)]
+    public class FunctionValues
+    {
+        [CompilationArgumentCounts(new[] { 1, 1, 1 })]
+        public static double[] SplitIntervalWithPresicion(double start, double stop, double accuracy)
+        {
+            // The trailing arguments are the initial state: no sample, no enumerator, state 0, so
+            // the range enumerator is only created on the first step.
+            return new FunctionTableHelpers.IntervalSequence(start, stop, accuracy, 0d, null, 0, 0d).ToArray<double>();
+        }
+        public static Tuple<double, double, double>[] CreateFunctionValuesTable(Func<Tuple<double, double>, double> f, double startX, double endX, double startY, double endY, double accuracy)
+        {
+            double[] array = FunctionValues.SplitIntervalWithPresicion(startX, endX, accuracy);
+            double[] numArray = FunctionValues.SplitIntervalWithPresicion(startY, endY, accuracy);
+            // Map2 below throws when the two arrays differ in length, so the x and y intervals
+            // must split into the same number of points at this accuracy.
+            FSharpFunc<double, FSharpFunc<double, Tuple<double, double, double>>> func = new FunctionTableHelpers.SurfacePointFactory(f);
+            // Points are paired by index, (x[i], y[i]), so this tabulates f along a path, not over
+            // a full grid.
+            return ArrayModule.Map2<double, double, Tuple<double, double, double>>(func, array, numArray);
+        }
+        public static Tuple<double, double>[] CreateFunctionValuesTable(Func<double, double> f, double startX, double endX, double accuracy)
+        {
+            var array = FunctionValues.SplitIntervalWithPresicion(startX, endX, accuracy);
+            var func = new FunctionTableHelpers.CurvePointFactory(f);
+            var x = array;
+            FSharpFunc<double, Tuple<double, double>> mapping = func;
+            if (x == null)
+            {
+                Operators.Raise<Unit>(new ArgumentNullException("array"));
+            }
+            int length = x.Length;
+            Tuple<double, double>[] destinationArray = new Tuple<double, double>[length];
+            int count = length - 1;
+            // The table keeps the order of the split points, with one (x, f(x)) pair per point.
+            for (int i = 0; i <= count; i++)
+            {
+                destinationArray[i] = mapping.Invoke(x[i]);
+            }
+            return destinationArray;
+        }
+    }
+}

@@ -20,12 +20,9 @@ namespace NumericalFunctions
         {
             double[] array = FunctionValues.SplitIntervalWithPresicion(startX, endX, accuracy);
             double[] numArray = FunctionValues.SplitIntervalWithPresicion(startY, endY, accuracy);
-            // Map2 below throws when the two arrays differ in length, so the x and y intervals
-            // must split into the same number of points at this accuracy.
             FSharpFunc<double, FSharpFunc<double, Tuple<double, double, double>>> func = new FunctionTableHelpers.SurfacePointFactory(f);
-            // Points are paired by index, (x[i], y[i]), so this tabulates f along a path, not over
-            // a full grid.
-            return ArrayModule.Map2<double, double, Tuple<double, double, double>>(func, array, numArray);
+            // One point for each (x, y) of the full grid, x in the outer order and y in the inner.
+            return array.SelectMany(x => numArray, (x, y) => FSharpFunc<double, double>.InvokeFast(func, x, y)).ToArray();
         }
         public static Tuple<double, double>[] CreateFunctionValuesTable(Func<double, double> f, double startX, double endX, double accuracy)
         {

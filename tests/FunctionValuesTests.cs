@@ -29,16 +29,10 @@ namespace NumericalFunctions.Tests
         }
 
         [Fact]
-        public void CreateFunctionValuesTable_TabulatesSurfaceAlongPairedPoints()
+        public void CreateFunctionValuesTable_TabulatesSurfaceOverFullGrid()
         {
-            var table = FunctionValues.CreateFunctionValuesTable(p => p.Item1 * 10 + p.Item2, 0d, 1d, 2d, 3d, 0.5d);
-            Assert.Equal(new[] { Tuple.Create(0d, 2d, 2d), Tuple.Create(0.5d, 2.5d, 7.5d), Tuple.Create(1d, 3d, 13d) }, table);
-        }
-
-        [Fact]
-        public void CreateFunctionValuesTable_ThrowsWhenIntervalsSplitIntoDifferentCounts()
-        {
-            Assert.Throws<ArgumentException>(() => FunctionValues.CreateFunctionValuesTable(p => p.Item1 + p.Item2, 0d, 1d, 0d, 2d, 0.5d));
+            var table = FunctionValues.CreateFunctionValuesTable(p => p.Item1 * 10 + p.Item2, 0d, 1d, 0d, 2d, 1d);
+            Assert.Equal(new[] { Tuple.Create(0d, 0d, 0d), Tuple.Create(0d, 1d, 1d), Tuple.Create(0d, 2d, 2d), Tuple.Create(1d, 0d, 10d), Tuple.Create(1d, 1d, 11d), Tuple.Create(1d, 2d, 12d) }, table);
         }
     }
 }

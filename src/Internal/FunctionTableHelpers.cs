@@ -152,7 +152,7 @@ namespace NumericalFunctions.Internal
             }
 
             /// <summary>
-            /// Takes x and y as two arguments so Map2 can call it without building a curried
+            /// Takes x and y as two arguments so InvokeFast can call it without building a curried
             /// closure for each pair.
             /// </summary>
             public override Tuple<double, double, double> Invoke(double x, double y)

@@ -1,8 +1,6 @@
 using System;
-using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using NumericalFunctions.Internal;
 namespace NumericalFunctions
 {

@@ -16,31 +16,28 @@ namespace NumericalFunctions
         }
         public static Tuple<double, double, double>[] CreateFunctionValuesTable(Func<Tuple<double, double>, double> f, double startX, double endX, double startY, double endY, double accuracy)
         {
-            double[] array = FunctionValues.SplitIntervalWithPresicion(startX, endX, accuracy);
-            double[] numArray = FunctionValues.SplitIntervalWithPresicion(startY, endY, accuracy);
+            double[] xPoints = FunctionValues.SplitIntervalWithPresicion(startX, endX, accuracy);
+            double[] yPoints = FunctionValues.SplitIntervalWithPresicion(startY, endY, accuracy);
             FSharpFunc<double, FSharpFunc<double, Tuple<double, double, double>>> func = new FunctionTableHelpers.SurfacePointFactory(f);
             // One point for each (x, y) of the full grid, x in the outer order and y in the inner.
-            return array.SelectMany(x => numArray, (x, y) => FSharpFunc<double, double>.InvokeFast(func, x, y)).ToArray();
+            return xPoints.SelectMany(x => yPoints, (x, y) => FSharpFunc<double, double>.InvokeFast(func, x, y)).ToArray();
         }
         public static Tuple<double, double>[] CreateFunctionValuesTable(Func<double, double> f, double startX, double endX, double accuracy)
         {
-            var array = FunctionValues.SplitIntervalWithPresicion(startX, endX, accuracy);
+            var xPoints = FunctionValues.SplitIntervalWithPresicion(startX, endX, accuracy);
             var func = new FunctionTableHelpers.CurvePointFactory(f);
-            var x = array;
-            FSharpFunc<double, Tuple<double, double>> mapping = func;
-            if (x == null)
+            if (xPoints == null)
             {
                 Operators.Raise<Unit>(new ArgumentNullException("array"));
             }
-            int length = x.Length;
-            Tuple<double, double>[] destinationArray = new Tuple<double, double>[length];
-            int count = length - 1;
+            int length = xPoints.Length;
+            Tuple<double, double>[] table = new Tuple<double, double>[length];
             // The table keeps the order of the split points, with one (x, f(x)) pair per point.
-            for (int i = 0; i <= count; i++)
+            for (int i = 0; i < length; i++)
             {
-                destinationArray[i] = mapping.Invoke(x[i]);
+                table[i] = func.Invoke(xPoints[i]);
             }
-            return destinationArray;
+            return table;
         }
     }
 }
